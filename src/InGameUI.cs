@@ -133,7 +133,7 @@ public class InGameUI : MonoBehaviour
     }
     public void Replay()
     {
-        SceneManager.LoadScene(1);
+        SceneManager.LoadScene(SceneManager.GetActiveScene().name);
     }
 
 }

@@ -48,9 +48,9 @@ public class LevelManager : MonoBehaviour
     {
         try
         {
-            // Starts at 1, so the last name checked is "Level" plus Levels.Length-1. Level001 is
-            // reached through its saved key like any other level.
-            for (int i = 1; i < Levels.Length; i++)
+            // Checks "Level001" to "Level" plus Levels.Length. Level001 is reached through its
+            // saved key like any other level.
+            for (int i = 1; i <= Levels.Length; i++)
             {
                 string level = "Level" + (i).ToString("000");
                 if (PlayerPrefs.HasKey(level))
