@@ -36,9 +36,8 @@ public class InGameUI : MonoBehaviour
         LoosePanel.SetActive(false);
         PausePanel.SetActive(false);
 
-        // n starts equal to d. It is replaced with the ring count on the first Update that
-        // differs, which is usually 0.
-        n = d = rc.spawnLimit;
+        // n starts at 0, so no level counts as complete before the first ring is placed.
+        d = rc.spawnLimit;
 
         count.text= n.ToString() + '/' + d.ToString();
 

@@ -8,8 +8,8 @@ public class MuteAudioListner: MonoBehaviour
     public Sprite VolumeOFF;
 
     void Awake(){
-        // A missing key reads as 0, which starts the audio muted.
-        if(PlayerPrefs.GetInt("Audio") == 1)
+        // A missing key reads as 1, as AudioMain seeds it, which starts the audio on.
+        if(PlayerPrefs.GetInt("Audio", 1) == 1)
         {
             audio.mute = false;
         }else {

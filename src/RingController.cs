@@ -68,8 +68,8 @@ public class RingController : MonoBehaviour
             RingArry.Clear();
             SetScore(UI.GetScoreSliderValue());
         }
-        // When every ring is placed, the next level is unlocked with 0 stars. This overwrites any
-        // stars already saved for that level.
+        // When every ring is placed, the next level is unlocked with 0 stars, unless it is already
+        // unlocked, so its saved stars stay.
         if (UI.GetNuminator() == UI.GetDenomirator())
         {
             NextLevel();
@@ -92,7 +92,10 @@ public class RingController : MonoBehaviour
     }
     public void NextLevel()
     {
-        PlayerPrefs.SetInt(nextlevel,0);
+        if (!PlayerPrefs.HasKey(nextlevel))
+        {
+            PlayerPrefs.SetInt(nextlevel,0);
+        }
     }
     bool CheckTime()
     {

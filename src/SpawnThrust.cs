@@ -32,8 +32,6 @@ public class SpawnThrust : MonoBehaviour
         }
         GameObject newSpawn = Instantiate(BubblesPrefab, spawnPosition, angle);
         newSpawn.name = "ThrustBubbles";
-        // The new spawn is parented under an object found by the name "ThrustBubbles".
-        // GameObject.Find can return the just-named newSpawn itself.
-        newSpawn.transform.parent = GameObject.Find("ThrustBubbles").transform;
+        newSpawn.transform.parent = transform;
     }
 }

@@ -167,6 +167,9 @@ public class JobTests : IDisposable
         Assert.Equal("Stars3", Shown("Canvas/Stars"));
         Assert.Equal(3, PlayerPrefs.GetInt("Level001"));
         Assert.True(PlayerPrefs.HasKey("Level002"));
+        PlayerPrefs.SetInt("Level002", 2);
+        Run("frames 1");
+        Assert.Equal(2, PlayerPrefs.GetInt("Level002"));
         Run("click Canvas Replay", "frames 1");
         Drop(1);
         Run("frames 990");

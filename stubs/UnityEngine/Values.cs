@@ -173,9 +173,9 @@ namespace UnityEngine
             return values.ContainsKey(key);
         }
 
-        public static int GetInt(string key)
+        public static int GetInt(string key, int defaultValue = 0)
         {
-            return values.TryGetValue(key, out int value) ? value : 0;
+            return values.TryGetValue(key, out int value) ? value : defaultValue;
         }
 
         public static void SetInt(string key, int value)
