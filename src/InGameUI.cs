@@ -87,11 +87,11 @@ public class InGameUI : MonoBehaviour
     {
         return (int)SL.value;
     }
-    public int GetNuminator()
+    public int GetNumerator()
     {
         return n;
     }
-    public int GetDenomirator()
+    public int GetDenominator()
     {
         return d;
     }

@@ -11,14 +11,14 @@ public class LevelManager : MonoBehaviour
 
     void Awake()
     {
-        GetChildern();
+        GetChildren();
         initialRun();
     }
     /// <summary>
     /// Fills Levels in child order, skipping "BG". Levels must have at least as many slots as there
     /// are non-BG children.
     /// </summary>
-    void GetChildern()
+    void GetChildren()
     {
         int i = 0;
         foreach (Transform child in transform) { 

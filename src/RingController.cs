@@ -30,7 +30,7 @@ public class RingController : MonoBehaviour
 
     Rigidbody rb;
 
-    List<GameObject> RingArry = new List<GameObject>();
+    List<GameObject> RingList = new List<GameObject>();
 
     void Start()
     {
@@ -41,21 +41,21 @@ public class RingController : MonoBehaviour
         Hrings = 0;
         Spawn();
         
-        RingArry.AddRange(GameObject.FindGameObjectsWithTag("Ring"));
+        RingList.AddRange(GameObject.FindGameObjectsWithTag("Ring"));
         
     }
     void Update()
     {
         GlobalTime += Time.deltaTime;
         // Iterates over a copy so rings can be removed from the list while looping.
-        foreach (var these in RingArry.ToArray())
+        foreach (var these in RingList.ToArray())
         {
             RingTrigger ringTrigger = these.GetComponentInChildren<RingTrigger>();
             if (ringTrigger.ringInto)
             {
                 // The ring is removed by looking up its name. Ring names must be unique, which
                 // Spawn does with "R1", "R2" and so on.
-                RingArry.Remove(GameObject.Find(ringTrigger.thisRing));
+                RingList.Remove(GameObject.Find(ringTrigger.thisRing));
                 Hrings++;
                 
             }
@@ -65,12 +65,12 @@ public class RingController : MonoBehaviour
         // frame.
         if (CheckTime())
         {
-            RingArry.Clear();
+            RingList.Clear();
             SetScore(UI.GetScoreSliderValue());
         }
         // When every ring is placed, the next level is unlocked with 0 stars, unless it is already
         // unlocked, so its saved stars stay.
-        if (UI.GetNuminator() == UI.GetDenomirator())
+        if (UI.GetNumerator() == UI.GetDenominator())
         {
             NextLevel();
             SetScore(UI.GetScoreSliderValue());
@@ -107,7 +107,7 @@ public class RingController : MonoBehaviour
     }
     void FixedUpdate()
     {
-        foreach (var these in RingArry)
+        foreach (var these in RingList)
         {
             rb = these.GetComponent<Rigidbody>();
             int i = 0;
