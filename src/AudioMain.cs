@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class AudioMain: MonoBehaviour
 {
-    bool firststate;
+    bool firstRun;
     /// <summary>
     /// Records whether the "Audio" key existed before this run. On a first run the key is seeded to
     /// 1 and muting is not applied.
@@ -10,18 +10,18 @@ public class AudioMain: MonoBehaviour
     void Awake(){
         if (PlayerPrefs.HasKey("Audio"))
         {
-            firststate = false;
+            firstRun = false;
         }
         else
         {
             PlayerPrefs.SetInt("Audio", 1);
-            firststate = true;
+            firstRun = true;
         }
     }
 	void Update(){
         // Only syncs mute from the saved setting when the key already existed at Awake. The mute
         // state is polled every frame so toggles made elsewhere take effect.
-        if (!firststate){
+        if (!firstRun){
             if (PlayerPrefs.GetInt("Audio") == 1)
             {
                 transform.GetComponent<AudioSource>().mute = false;

@@ -112,9 +112,9 @@ public class LevelManager : MonoBehaviour
        
     }
 
-    void DisplayStarsSprite(GameObject thisObject, int i)
+    void DisplayStarsSprite(GameObject thisObject, int stars)
     {
         // StarSprites is indexed by the star count, so it needs 4 entries for 0 to 3 stars.
-        thisObject.GetComponentInChildren<Image>().overrideSprite = StarSprites[i];
+        thisObject.GetComponentInChildren<Image>().overrideSprite = StarSprites[stars];
     }
 }

@@ -15,7 +15,7 @@ public class RingController : MonoBehaviour
     public GameObject starSprite;
     public Sprite[] StarSprites;
 
-    int Hrings;
+    int placedRings;
     int spawnCount;
     float GlobalTime;
 
@@ -38,7 +38,7 @@ public class RingController : MonoBehaviour
         currentLevel = SceneManager.GetActiveScene().name;
         nextlevel = GetNextLevel(currentLevel);
         State = "Playing";
-        Hrings = 0;
+        placedRings = 0;
         Spawn();
         
         RingList.AddRange(GameObject.FindGameObjectsWithTag("Ring"));
@@ -48,15 +48,15 @@ public class RingController : MonoBehaviour
     {
         GlobalTime += Time.deltaTime;
         // Iterates over a copy so rings can be removed from the list while looping.
-        foreach (var these in RingList.ToArray())
+        foreach (var ring in RingList.ToArray())
         {
-            RingTrigger ringTrigger = these.GetComponentInChildren<RingTrigger>();
+            RingTrigger ringTrigger = ring.GetComponentInChildren<RingTrigger>();
             if (ringTrigger.ringInto)
             {
                 // The ring is removed by looking up its name. Ring names must be unique, which
                 // Spawn does with "R1", "R2" and so on.
                 RingList.Remove(GameObject.Find(ringTrigger.thisRing));
-                Hrings++;
+                placedRings++;
                 
             }
         }
@@ -107,13 +107,13 @@ public class RingController : MonoBehaviour
     }
     void FixedUpdate()
     {
-        foreach (var these in RingList)
+        foreach (var ring in RingList)
         {
-            rb = these.GetComponent<Rigidbody>();
-            int i = 0;
+            rb = ring.GetComponent<Rigidbody>();
+            int direction = 0;
             // Every ring gets the same push. A touch left of centre pushes left, a touch to the
-            // right pushes right, and a touch exactly at the centre gives i=0: pure upward thrust
-            // with no torque.
+            // right pushes right, and a touch exactly at the centre gives direction=0: pure upward
+            // thrust with no torque.
             if (Input.touchCount > 0)
             {
                 var touch = Input.GetTouch(0);
@@ -121,20 +121,18 @@ public class RingController : MonoBehaviour
 
                 if (touch.position.x < screenHorizontalCenter)
                 {
-                    i = -1;
+                    direction = -1;
                 }
                 else if (touch.position.x > screenHorizontalCenter)
                 {
-                   i = 1;
+                   direction = 1;
                 }
 
-                float mod = i;
-                
-                rb.velocity = new Vector3(mod * Horizontalthrust, Verticalthrust, 0);
+                rb.velocity = new Vector3(direction * Horizontalthrust, Verticalthrust, 0);
                 
                 float hitX = Random.Range(min, max);
-                rb.AddTorque(these.transform.up * hitX * mod, ForceMode.VelocityChange);
-                rb.AddTorque(these.transform.right* hitX * mod, ForceMode.VelocityChange);
+                rb.AddTorque(ring.transform.up * hitX * direction, ForceMode.VelocityChange);
+                rb.AddTorque(ring.transform.right* hitX * direction, ForceMode.VelocityChange);
             }
         }
     }
@@ -208,7 +206,7 @@ public class RingController : MonoBehaviour
 
     public int GetRings()
     {
-        return Hrings;
+        return placedRings;
     }
     void ChangeMaterial(MeshRenderer Mesh)
     {
