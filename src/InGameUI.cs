@@ -68,7 +68,7 @@ public class InGameUI : MonoBehaviour
     {
         // Gives the percentage of rings placed. For example, 3 of 4 gives 75, which is 1 star in
         // SetScore.
-        float total = (float) n / (float) d * 100f;
+        float total = (float) n / d * 100f;
         SL.value += total - SL.value;
         
     }

@@ -52,7 +52,7 @@ public class LevelManager : MonoBehaviour
             // saved key like any other level.
             for (int i = 1; i <= Levels.Length; i++)
             {
-                string level = "Level" + (i).ToString("000");
+                string level = "Level" + i.ToString("000");
                 if (PlayerPrefs.HasKey(level))
                 {
                     // Each key is matched against every level object. DisplayUnlocked acts only on

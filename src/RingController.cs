@@ -83,10 +83,9 @@ public class RingController : MonoBehaviour
     }
     string GetNextLevel(string current)
     {
-        int total = current.Length;
         // Reads the last three characters as the level number, for example "010" becomes 11 and
         // gives "Level011".
-        int next = System.Convert.ToInt32(current.Substring(total - 3)) + 1;
+        int next = System.Convert.ToInt32(current.Substring(current.Length - 3)) + 1;
         
         return "Level" + next.ToString("000");
     }
