@@ -6,13 +6,14 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// One short test a job, through the start's scenes and the stand-in's loop, then the rules they rest on.
-public class JobTests : IDisposable
+// One short test for each part of the game, through the start's scenes and the stand-in's loop,
+// then the rules they rest on.
+public class GameTests : IDisposable
 {
     readonly string prefs = Path.GetTempFileName();
     readonly StringWriter output = new StringWriter();
 
-    public JobTests()
+    public GameTests()
     {
         File.Delete(prefs);
         Console.SetOut(output);
